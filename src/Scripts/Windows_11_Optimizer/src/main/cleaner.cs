@@ -2,6 +2,16 @@ using System.Diagnostics;
 
 class cleaner
 {
+    static void Main()
+    {
+        AudioCommunicationsConfigurator.Execute();
+        AutomaticMaintenanceDisabler.Execute();
+        DeprovisionedAppsConfigurator.Execute();
+        CrashControlConfigurator.Execute();
+        DiskDefragmentationDisabler.Execute();
+        EaseOfAccessConfigurator.Execute();
+    }
+
     static void StopService(string serviceName)
     {
         RunPowerShellCommand($"Stop-Service -Name \"{serviceName}\" -Force");
